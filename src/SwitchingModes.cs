@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SwitchingModes : MonoBehaviour {
+    public void DragCop()
+    {
+        SoundManager.Instance.PlayDragSound();
+    }
+}
