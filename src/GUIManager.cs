@@ -294,6 +294,7 @@ public class GUIManager : MonoBehaviour {
                 selectedButt[i].SetActive(false);
             }
         }
+        StartCoroutine(selectweapon());
     }
     public void ShareButton()
     {
