@@ -76,8 +76,8 @@ public static class Scene
             for (float t = 0; t < seconds; t += FrameTime) Engine.Frame(FrameTime);
         else
         {
-            var component = holders.Select(h => h.GetComponent(words[0])).FirstOrDefault(c => c != null);
-            var method = words.Length > 1 ? component?.GetType().GetMethod(words[1]) : null;
+            var component = words.Length > 1 ? holders.Select(h => h.GetComponent(words[0])).FirstOrDefault(c => c != null) : null;
+            var method = component?.GetType().GetMethod(words[1]);
             object[] args = words.Skip(2).Select(w => int.TryParse(w, out int n) ? (object)n : w).ToArray();
             if (method == null || method.GetParameters().Length != args.Length || args.Any(a => a is string))
                 return false;
