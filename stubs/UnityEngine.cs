@@ -16,7 +16,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static List<GameObject> objects = new List<GameObject>();
-        static List<IEnumerator> routines = new List<IEnumerator>();
+        internal static List<IEnumerator> routines = new List<IEnumerator>();
         internal static KeyCode? keyUp;
         public static bool Running = true;
 
@@ -27,11 +27,6 @@ namespace UnityEngine
             routines.Clear();
             Time.timeScale = 1;
             Running = true;
-        }
-
-        internal static void StartCoroutine(IEnumerator routine)
-        {
-            if (routine.MoveNext()) routines.Add(routine);
         }
 
         /// <summary>Runs one frame of the given time; released is the key let go before it.</summary>
@@ -69,7 +64,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform = new Transform();
         internal List<Component> components = new List<Component>();
-        bool active = true;
 
         public GameObject(string name)
         {
@@ -77,8 +71,8 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public bool activeSelf => active;
-        public void SetActive(bool value) => active = value;
+        public bool activeSelf { get; private set; } = true;
+        public void SetActive(bool value) => activeSelf = value;
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -90,8 +84,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(string type) => components.Find(c => c.GetType().Name == type);
-        public static GameObject Find(string name) => Engine.objects.Find(o => o.active && o.name == name);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.Find(o => o.active && o.tag == tag);
+        public static GameObject Find(string name) => Engine.objects.Find(o => o.activeSelf && o.name == name);
+        public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.Find(o => o.activeSelf && o.tag == tag);
     }
 
     public class Component : Object
@@ -112,7 +106,10 @@ namespace UnityEngine
         internal void Call(string method) =>
             GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
 
-        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(routine);
+        public void StartCoroutine(IEnumerator routine)
+        {
+            if (routine.MoveNext()) Engine.routines.Add(routine);
+        }
     }
 
     public class WaitForSeconds

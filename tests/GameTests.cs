@@ -8,7 +8,6 @@ using Xunit;
 public class GameTests
 {
     readonly StringWriter output = new StringWriter();
-    GUIManager gui;
 
     public GameTests()
     {
@@ -21,7 +20,6 @@ public class GameTests
     {
         Scene.Build();
         Engine.Frame(Scene.FrameTime);
-        gui = GUIManager.Instance;
     }
 
     static string[] Active() => Scene.Gui.Where(g => g.activeSelf).Select(g => g.name).ToArray();
@@ -136,8 +134,9 @@ public class GameTests
     {
         Tap("GUIManager OnRateClicked");
         Tap("GUIManager ShareButton");
-        Assert.Contains($"OpenURL {gui.rateURL}", output.ToString());
-        Assert.Contains($"share: Play Beat The Cop! {gui.rateURL}", output.ToString());
+        string url = GUIManager.Instance.rateURL;
+        Assert.Contains($"OpenURL {url}", output.ToString());
+        Assert.Contains($"share: Play Beat The Cop! {url}", output.ToString());
     }
 
     [Fact]
