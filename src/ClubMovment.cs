@@ -38,12 +38,8 @@ public class ClubMovment : MonoBehaviour {
             }
             else
             {
-                gameObject.transform.Rotate(-Vector3.up * Time.deltaTime * 300,Space.World);
-
-                if (gameObject.transform.rotation.y <= -0.325)
-                    chk = true;
-                else
-                    chk = false;
+                gameObject.transform.Rotate(Vector3.up * Time.deltaTime * 300,Space.World);
+                chk = true;
 
             }
         }

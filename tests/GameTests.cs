@@ -160,6 +160,16 @@ public class GameTests
         Assert.InRange(high, 0.7f, 0.75f);
         Assert.InRange(low, -0.4f, -0.325f);
 
+        // Long frames on the downswing overshoot the lower turning point; the club swings back up.
+        while (club.rotation.y > -0.2f) Engine.Frame(Scene.FrameTime);
+        high = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            Engine.Frame(0.1f);
+            high = Math.Max(high, club.rotation.y);
+        }
+        Assert.InRange(high, 0.7f, 0.75f);
+
         Time.timeScale = 0;
         float y = club.rotation.y;
         Tap("wait 1");
