@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ClubMovment : MonoBehaviour {
     private float ft;
-    bool chk = true;
+    bool swingingUp = true;
     // Use this for initialization
     void Start () {
 	}
@@ -18,28 +18,28 @@ public class ClubMovment : MonoBehaviour {
             if(gameObject.transform.rotation.y > -0.4) 
             {
 
-                if (chk)
+                if (swingingUp)
                 {
                     // Turns at 300 degrees per second about world up. Scaling by deltaTime keeps
                     // the speed independent of frame rate.
                     gameObject.transform.Rotate(Vector3.up * Time.deltaTime * 300,Space.World);
-                    chk = true;
+                    swingingUp = true;
                 }
                 else
                 {
                     gameObject.transform.Rotate(-Vector3.up * Time.deltaTime * 300, Space.World);
 
-                    // chk becomes true again once y drops to -0.325, which reverses the swing.
+                    // swingingUp becomes true again once y drops to -0.325, which reverses the swing.
                     if (gameObject.transform.rotation.y <= -0.325)
-                        chk = true;
+                        swingingUp = true;
                     else
-                        chk = false;
+                        swingingUp = false;
                 }
             }
             else
             {
                 gameObject.transform.Rotate(Vector3.up * Time.deltaTime * 300,Space.World);
-                chk = true;
+                swingingUp = true;
 
             }
         }
@@ -49,9 +49,9 @@ public class ClubMovment : MonoBehaviour {
             gameObject.transform.Rotate(-Vector3.up * Time.deltaTime * 300,Space.World);
 
             if (gameObject.transform.rotation.y <= -0.325)
-                chk = true;
+                swingingUp = true;
             else
-                chk = false;
+                swingingUp = false;
 
 
         }
