@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class ClubMovment : MonoBehaviour {
-    private float ft;
     bool swingingUp = true;
     // Use this for initialization
     void Start () {
