@@ -227,7 +227,7 @@ public class GUIManager : MonoBehaviour {
         arrow.SetActive(false);
         toolbar.SetActive(true);
     }
-    IEnumerator selectweapon()
+    IEnumerator HideToolbarAfterDelay()
     {
         // This waits in scaled time, so it never finishes while paused.
         yield return new WaitForSeconds(1.0f);
@@ -294,7 +294,7 @@ public class GUIManager : MonoBehaviour {
                 selectedButt[i].SetActive(false);
             }
         }
-        StartCoroutine(selectweapon());
+        StartCoroutine(HideToolbarAfterDelay());
     }
     public void ShareButton()
     {
